@@ -1,0 +1,9 @@
+namespace DALRITRO.Utilities.FixedSizeFormatting
+{
+    public enum PaddingMode
+    {
+        None,
+        Left,
+        Right
+    }
+}
