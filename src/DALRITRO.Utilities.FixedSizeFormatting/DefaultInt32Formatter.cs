@@ -12,7 +12,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         {
             if (!String.IsNullOrEmpty(att.Format))
             {
-                return String.Format("{0:X}", obj);
+                return obj.ToString(att.Format);
             }
             else
                 return obj.ToString();

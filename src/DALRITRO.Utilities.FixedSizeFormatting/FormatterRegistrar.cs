@@ -14,7 +14,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             formatters = new Dictionary<string, IFormatter>();
             formatters.Add("Default", new DefaultFormatter());
             formatters.Add(typeof(Int32).FullName, new DefaultInt32Formatter());
-            formatters.Add(typeof(Int64).FullName, new DefaultInt32Formatter());
+            formatters.Add(typeof(Int64).FullName, new DefaultInt64Formatter());
             formatters.Add(typeof(Boolean).FullName, new DefaultBooleanFormatter());
             formatters.Add(typeof(Guid).FullName, new DefaultGuidFormatter());
             formatters.Add(typeof(DateTime).FullName, new DefaultDateTimeFormatter());

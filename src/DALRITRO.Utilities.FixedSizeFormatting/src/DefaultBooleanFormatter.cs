@@ -24,7 +24,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                 result = true;
                 return true;
             }
-            else if (value == batt.Falsevalue)
+            else if (value == batt.Falsevalue || String.IsNullOrEmpty(value))
             {
                 result = false;
                 return true;

@@ -185,7 +185,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             //declare return value
             Object value;
 
-            if (sItem.Serializer != null)
+            if (sItem.Serializer != null && !IsPaddingRequired(sItem.FixedSizeMemberAttribute))
             {
                 //this is complex read it with serializerInside
                 value = sItem.Serializer.Deserialize(serializationStream);
@@ -213,6 +213,9 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                     {
                         var s = mEncoding.GetString(data);
                         value = ReadValue(s, sItem);
+                        //a padded complex member is read as a block, then with its serializer
+                        if (sItem.Serializer != null)
+                            value = sItem.Serializer.Deserialize(new MemoryStream(mEncoding.GetBytes((String)value)));
                         sItem.PropertyInfo.SetValue(graph, value, null);
                     }
                     else

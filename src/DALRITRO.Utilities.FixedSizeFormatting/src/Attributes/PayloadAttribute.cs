@@ -38,7 +38,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// <value>The order.</value>
         public override int Order
         {
-            get { return base.Order; }
+            get { return Int32.MaxValue; }
             set {  }
         }
 

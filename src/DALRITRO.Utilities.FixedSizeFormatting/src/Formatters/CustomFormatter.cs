@@ -29,16 +29,28 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
 
         string IFormatter.Format(object obj, FixedSizeMemberAttribute att)
         {
-            return this.Formatter.Format(obj, att);
+            return this.Formatter.Format(obj, WithDefaultFormat(att));
         }
 
         object IFormatter.Parse(string value, FixedSizeMemberAttribute att)
         {
-            return this.Formatter.Parse(value, att);
+            return this.Formatter.Parse(value, WithDefaultFormat(att));
 
         }
 
         #endregion
+
+        /// <summary>
+        /// Gives the attribute the default format string where it sets no format of its own.
+        /// </summary>
+        /// <param name="att">The att.</param>
+        /// <returns>the attribute</returns>
+        private FixedSizeMemberAttribute WithDefaultFormat(FixedSizeMemberAttribute att)
+        {
+            if (!att.HasFormat)
+                att.Format = DefaultFormatString;
+            return att;
+        }
         #endregion
 
         #region Public Properties

@@ -41,7 +41,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             }
             else
             {
-                return obj.ToString();
+                return obj.ToString(DATE_TIME_FORMAT);
             }
         }
 

@@ -35,7 +35,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
 
         public Guid Parse(string value, FixedSizeMemberAttribute att)
         {
-            return new Guid(value);
+            return new Guid(value.PadLeft(Format(Guid.Empty, att).Length, '0'));
         }
 
         public bool TryParse(string s, out Guid result, FixedSizeMemberAttribute att)
