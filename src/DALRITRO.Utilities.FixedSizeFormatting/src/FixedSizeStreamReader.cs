@@ -167,6 +167,13 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             {
                 return this.ReadLineAsString();
             }
+            if (loadFile)
+            {
+                using (var headerReader = new StreamReader(mPath + ".header", CurrentEncoding))
+                {
+                    return headerReader.ReadLine();
+                }
+            }
 
             return null;
         }

@@ -151,9 +151,52 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         }
         #endregion
 
+        #region Overriden Methods
+        public override void Write(IEnumerable<T> data)
+        {
+            WriteHeader();
+            base.Write(data);
+        }
+
+        public override void WriteLine(T dataRow)
+        {
+            WriteHeader();
+            base.WriteLine(dataRow);
+        }
+        #endregion
+
+        /// <summary>
+        /// Writes the header once, before the first record: as the first line,
+        /// or into the data file's path with ".header" appended.
+        /// </summary>
+        private void WriteHeader()
+        {
+            if (mHeaderWritten)
+                return;
+            mHeaderWritten = true;
+
+            MemoryStream s = new MemoryStream();
+            FixedSizeContractSerializer.Serialize(s, mHeader);
+            var header = this.Encoding.GetString(s.ToArray());
+            if (HeaderMode == HeaderMode.SeperateFile)
+            {
+                using (var headerWriter = new StreamWriter(mPath + ".header", false, this.Encoding))
+                {
+                    headerWriter.WriteLine(header);
+                }
+            }
+            else
+            {
+                this.WriteLine(header);
+            }
+        }
 
         #region Protected fields
         protected string mPath = null;
+        #endregion
+
+        #region private fields
+        private bool mHeaderWritten = false;
         #endregion
     }
 }
