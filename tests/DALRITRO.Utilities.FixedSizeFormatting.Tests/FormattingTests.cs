@@ -50,6 +50,12 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
 
         [FixedSizeMember(Order = 2, PaddingChar = '#', InhiritPaddingChar = true)]
         public Address Other { get; set; }
+
+        [FixedSizeMember(Order = 3, Length = 10)]
+        public City Town { get; set; }
+
+        [FixedSizeMember(Order = 4, Length = 10, PaddingChar = ' ', PaddingMode = PaddingMode.Right)]
+        public City Stop { get; set; }
     }
 
     [FixedSizeContract]
@@ -115,6 +121,20 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
             Assert.Equal(record.Id, back.Id);
             Assert.Equal(record.When, back.When);
             Assert.False(SerializerTests.Deserialize<Formatted>(text.Replace("0YES", "10NO")).Answer);
+
+            //a DateTime is read back as the local time it was written in
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Assert.Equal(record.When, SerializerTests.Deserialize<Formatted>(text).When);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]
@@ -124,10 +144,12 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
             {
                 A = 1,
                 Addr = new Address { City = "Oslo", Zip = 5 },
-                Other = new Address { City = "Rome", Zip = 7 }
+                Other = new Address { City = "Rome", Zip = 7 },
+                Town = new City { Id = 7, Name = "Bern" },
+                Stop = new City { Id = 8, Name = "Rome" }
             };
             var text = SerializerTests.Serialize(outer);
-            Assert.Equal("01**Oslo 005Rome###7", text);
+            Assert.Equal("01**Oslo 005Rome###700007Bern 008Rome   ", text);
 
             var back = SerializerTests.Deserialize<Outer>(text);
             Assert.Equal(1, back.A);
@@ -135,6 +157,9 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
             Assert.Equal(5, back.Addr.Zip);
             Assert.Equal("Rome", back.Other.City);
             Assert.Equal(7, back.Other.Zip);
+            Assert.Equal(7, back.Town.Id);
+            Assert.Equal("Bern", back.Town.Name);
+            Assert.Equal("Rome", back.Stop.Name);
         }
 
         [Fact]

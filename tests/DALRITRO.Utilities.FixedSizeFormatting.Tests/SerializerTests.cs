@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Threading.Tasks;
 using System.Text;
 using Xunit;
 
@@ -59,6 +61,19 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
         public int A { get; set; }
     }
 
+    /// <summary>
+    /// A stream that hands out one byte a read, as network streams may.
+    /// </summary>
+    public class TrickleStream : MemoryStream
+    {
+        public TrickleStream(byte[] buffer) : base(buffer) { }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return base.Read(buffer, offset, Math.Min(count, 1));
+        }
+    }
+
     public class SerializerTests
     {
         internal static string Serialize<T>(T graph) where T : class
@@ -81,6 +96,14 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
             var city = Deserialize<City>("007Rome ");
             Assert.Equal(7, city.Id);
             Assert.Equal("Rome", city.Name);
+
+            city = FixedSizeContractSerializer.Deserialize<City>(new TrickleStream(Encoding.ASCII.GetBytes("008Oslo ")));
+            Assert.Equal("Oslo", city.Name);
+
+            //one object written by several threads at once through the shared serializer
+            var record = new Formatted();
+            var text = Serialize(record);
+            Parallel.For(0, 100000, i => Assert.Equal(text, Serialize(record)));
         }
 
         [Fact]

@@ -97,6 +97,26 @@ namespace DALRITRO.Utilities.FixedSizeFormatting.Tests
                     Assert.Equal(new[] { 7, 8 }, reader.ReadToEnd().Select(c => c.Id));
                     Assert.Equal("B2", reader.GetHeader().Name);
                 }
+
+                //built from a file stream, the header goes beside that file; from another stream, nowhere
+                File.Delete(path + ".header");
+                using (var writer = new FixedSizeStreamWriter<City, Batch>(File.Create(path)))
+                {
+                    writer.Header = new Batch { Name = "B3", Count = 1 };
+                    writer.HeaderMode = HeaderMode.SeperateFile;
+                    writer.WriteLine(Cities[0]);
+                }
+                using (var reader = new FixedSizeStreamReader<City, Batch>(File.OpenRead(path)))
+                {
+                    reader.HeaderMode = HeaderMode.SeperateFile;
+                    Assert.Equal("B3", reader.GetHeader().Name);
+                }
+                using (var writer = new FixedSizeStreamWriter<City, Batch>(new MemoryStream()))
+                {
+                    writer.Header = new Batch { Name = "B4", Count = 1 };
+                    writer.HeaderMode = HeaderMode.SeperateFile;
+                    Assert.Throws<InvalidOperationException>(() => writer.WriteLine(Cities[0]));
+                }
             }
             finally
             {

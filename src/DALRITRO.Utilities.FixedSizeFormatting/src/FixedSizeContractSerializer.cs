@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using System.Threading;
 
 namespace DALRITRO.Utilities.FixedSizeFormatting
 {
@@ -52,19 +53,19 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         }
         #endregion
         #region Private Methods
-        private List<Object> mSerializedObject = new List<Object>();
+        private ThreadLocal<List<Object>> mSerializedObject = new ThreadLocal<List<Object>>(() => new List<Object>());
 
         private void DoSerialization(Stream serializationStream, Object graph, Boolean isRoot)
         {
-            if (this.mSerializedObject.Contains(graph))
+            if (this.mSerializedObject.Value.Contains(graph))
             {
                 throw new FixedSizeSerializationException("Cyclic Reference Is Not Supported");
             }
-            this.mSerializedObject.Add(graph);
+            this.mSerializedObject.Value.Add(graph);
 
             schema.ForEach(sItem => Write(serializationStream, graph, sItem));
 
-            this.mSerializedObject.Remove(graph);
+            this.mSerializedObject.Value.Remove(graph);
         }
 
 
@@ -113,6 +114,25 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                 return false;
             else
                 return true;
+        }
+
+        /// <summary>
+        /// Gets the length of a record of this contract, its payload left out.
+        /// </summary>
+        internal Int32 RecordLength
+        {
+            get
+            {
+                Int32 length = 0;
+                foreach (SerializationItem sItem in schema)
+                {
+                    if (sItem.Serializer != null && !IsPaddingRequired(sItem.FixedSizeMemberAttribute))
+                        length += sItem.Serializer.RecordLength;
+                    else if (!(sItem.FixedSizeMemberAttribute is PayloadAttribute))
+                        length += sItem.FixedSizeMemberAttribute.Length;
+                }
+                return length;
+            }
         }
 
         private String FormatValue(Object value, SerializationItem sItem)
@@ -207,15 +227,18 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                     //this is a simple property ready it as string
                     //simple read
                     byte[] data = new byte[sItem.FixedSizeMemberAttribute.Length];
-                    var read = serializationStream.Read(data, 0, sItem.FixedSizeMemberAttribute.Length);
+                    var read = serializationStream.ReadAtLeast(data, data.Length, false);
 
                     if (read == sItem.FixedSizeMemberAttribute.Length)
                     {
                         var s = mEncoding.GetString(data);
                         value = ReadValue(s, sItem);
-                        //a padded complex member is read as a block, then with its serializer
+                        //a padded complex member is read as a block, then with its serializer from where its record starts
                         if (sItem.Serializer != null)
-                            value = sItem.Serializer.Deserialize(new MemoryStream(mEncoding.GetBytes((String)value)));
+                        {
+                            var start = sItem.FixedSizeMemberAttribute.PaddingMode == PaddingMode.Left ? data.Length - sItem.Serializer.RecordLength : 0;
+                            value = sItem.Serializer.Deserialize(new MemoryStream(data, start, data.Length - start));
+                        }
                         sItem.PropertyInfo.SetValue(graph, value, null);
                     }
                     else
@@ -282,7 +305,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// <returns></returns>
         public object Deserialize(Stream serializationStream)
         {
-            this.mSerializedObject = new List<object>();
+            this.mSerializedObject.Value = new List<object>();
             return DoDeSerialization(serializationStream, true);
         }
 
@@ -293,7 +316,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// <param name="graph">The graph.</param>
         public void Serialize(Stream serializationStream, object graph)
         {
-            this.mSerializedObject = new List<object>();
+            this.mSerializedObject.Value = new List<object>();
             DoSerialization(serializationStream, graph, true);
         }
 

@@ -90,7 +90,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// Initializes a new instance of the <see cref="FixedSizeStreamReader&lt;T,H&gt;"/> class.
         /// </summary>
         /// <param name="stream">The stream.</param>
-        public FixedSizeStreamReader(Stream stream) : base(stream) { }
+        public FixedSizeStreamReader(Stream stream) : base(stream) { this.mPath = (stream as FileStream)?.Name; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="FixedSizeStreamReader&lt;T,H&gt;"/> class.
@@ -169,6 +169,8 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             }
             if (loadFile)
             {
+                if (mPath == null)
+                    throw new InvalidOperationException("A separate header file needs the data file's path");
                 using (var headerReader = new StreamReader(mPath + ".header", CurrentEncoding))
                 {
                     return headerReader.ReadLine();

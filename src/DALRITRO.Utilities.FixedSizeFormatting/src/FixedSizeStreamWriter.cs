@@ -96,14 +96,14 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// Initializes a new instance of the <see cref="FixedSizeStreamWriter&lt;T,H&gt;"/> class.
         /// </summary>
         /// <param name="stream">The stream.</param>
-        public FixedSizeStreamWriter(Stream stream) : base(stream) { }
+        public FixedSizeStreamWriter(Stream stream) : base(stream) { mPath = (stream as FileStream)?.Name; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="FixedSizeStreamWriter&lt;T,H&gt;"/> class.
         /// </summary>
         /// <param name="stream">The stream.</param>
         /// <param name="encoding">The encoding.</param>
-        public FixedSizeStreamWriter(Stream stream, Encoding encoding) : base(stream, encoding) { }
+        public FixedSizeStreamWriter(Stream stream, Encoding encoding) : base(stream, encoding) { mPath = (stream as FileStream)?.Name; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="FixedSizeStreamWriter&lt;T,H&gt;"/> class.
@@ -180,6 +180,8 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             var header = this.Encoding.GetString(s.ToArray());
             if (HeaderMode == HeaderMode.SeperateFile)
             {
+                if (mPath == null)
+                    throw new InvalidOperationException("A separate header file needs the data file's path");
                 using (var headerWriter = new StreamWriter(mPath + ".header", false, this.Encoding))
                 {
                     headerWriter.WriteLine(header);

@@ -17,15 +17,12 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         internal static FixedSizeContractSerializer CreateSerializer(Type type)
         {
             FixedSizeContractSerializer serializer;
-            if (!mSerializers.TryGetValue(type, out serializer))
+            lock (SyncRoot)
             {
-                serializer = new FixedSizeContractSerializer(type);
-                lock (SyncRoot)
+                if (!mSerializers.TryGetValue(type, out serializer))
                 {
-                    if (!mSerializers.ContainsKey(type))
-                    {
-                        mSerializers.Add(type, serializer);
-                    }
+                    serializer = new FixedSizeContractSerializer(type);
+                    mSerializers.Add(type, serializer);
                 }
             }
             return serializer;

@@ -55,7 +55,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                 format = att.Format;
             }
 
-            if (DateTime.TryParseExact(value, format, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out ans))
+            if (DateTime.TryParseExact(value, format, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out ans))
             {
                 return ans;
             }
@@ -73,7 +73,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                 format = att.Format;
             }
 
-            return DateTime.TryParseExact(s, format, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out result);
+            return DateTime.TryParseExact(s, format, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out result);
         }
 
         #endregion
