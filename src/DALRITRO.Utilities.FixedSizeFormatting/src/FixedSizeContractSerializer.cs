@@ -231,13 +231,16 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
 
                     if (read == sItem.FixedSizeMemberAttribute.Length)
                     {
-                        var s = mEncoding.GetString(data);
-                        value = ReadValue(s, sItem);
                         //a padded complex member is read as a block, then with its serializer from where its record starts
                         if (sItem.Serializer != null)
                         {
                             var start = sItem.FixedSizeMemberAttribute.PaddingMode == PaddingMode.Left ? data.Length - sItem.Serializer.RecordLength : 0;
                             value = sItem.Serializer.Deserialize(new MemoryStream(data, start, data.Length - start));
+                        }
+                        else
+                        {
+                            var s = mEncoding.GetString(data);
+                            value = ReadValue(s, sItem);
                         }
                         sItem.PropertyInfo.SetValue(graph, value, null);
                     }
