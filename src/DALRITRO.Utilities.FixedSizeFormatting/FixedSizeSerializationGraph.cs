@@ -108,8 +108,8 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                 info.PropertyType == typeof(string))
             {
                 item = new SerializationItem(info.DeclaringType, info, attribute);
-                item.Converter = FormattersrFactory.CreateToStringConverter(info.PropertyType, attribute.FormatterName);
-                item.ReConverter = FormattersrFactory.CreateFromStringConverter(info.PropertyType, attribute.FormatterName);
+                item.Converter = FormatterRegistrar.CreateToStringConverter(info.PropertyType, attribute.FormatterName);
+                item.ReConverter = FormatterRegistrar.CreateFromStringConverter(info.PropertyType, attribute.FormatterName);
                 Add(item);
             }
             else

@@ -4,15 +4,15 @@ using DALRITRO.Utilities.FixedSizeFormatting.Configuration;
 
 namespace DALRITRO.Utilities.FixedSizeFormatting
 {
-    internal static class FormattersrFactory
+    internal static class FormatterRegistrar
     {
         //holds formatter instances, or converter instances
         private static Dictionary<string, IFormatter> formatters;
 
-        static FormattersrFactory()
+        static FormatterRegistrar()
         {
             formatters = new Dictionary<string, IFormatter>();
-            formatters.Add("Default", new DefaultFormatter());
+            formatters.Add(FixedSizeMemberAttribute.DEFAULT_FORMATTER_NAME, new DefaultFormatter());
             formatters.Add(typeof(Int32).FullName, new DefaultInt32Formatter());
             formatters.Add(typeof(Int64).FullName, new DefaultInt64Formatter());
             formatters.Add(typeof(Boolean).FullName, new DefaultBooleanFormatter());
@@ -56,7 +56,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             var typeName = type.FullName;
 
             //Look for custom type with a custom formatter name
-            if (formatterName != "Default")
+            if (formatterName != FixedSizeMemberAttribute.DEFAULT_FORMATTER_NAME)
             {
                 typeName = type.FullName + (formatterName ?? String.Empty);
             }
@@ -73,7 +73,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             }
 
             //If we got to here so we didnt find anything, return default formatter
-            return formatters["Default"];
+            return formatters[FixedSizeMemberAttribute.DEFAULT_FORMATTER_NAME];
         }
 
         internal static Func<object,FixedSizeMemberAttribute,string> CreateToStringConverter(Type type, string formaterName)
