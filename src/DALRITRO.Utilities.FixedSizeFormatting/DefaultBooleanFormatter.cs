@@ -57,8 +57,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
 
         bool IFormatter<bool>.TryParse(string s, out bool result, FixedSizeMemberAttribute att)
         {
-            bool ret = this.Parse(s, att, out result, false);
-            return ret;
+            return this.Parse(s, att, out result, false);
         }
 
         #endregion

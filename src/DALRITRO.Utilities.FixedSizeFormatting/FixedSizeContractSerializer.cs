@@ -90,8 +90,8 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                     sItem.Serializer.DoSerialization(mso, value, false);
                     //read memory stream as string
                     mso.Position = 0;
-                    var mSr = new StreamReader(mso, mEncoding);
-                    s = mSr.ReadToEnd();
+                    var reader = new StreamReader(mso, mEncoding);
+                    s = reader.ReadToEnd();
                     s = ApplyPadding(s, sItem.FixedSizeMemberAttribute);
                 }
                 else
@@ -183,9 +183,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
 
         private Object DoDeSerialization(Stream serializationStream, Boolean isRoot)
         {
-            Object value = null;
-
-            value = System.Activator.CreateInstance(this.Type);
+            Object value = Activator.CreateInstance(this.Type);
             foreach (SerializationItem sitem in schema)
             {
                 Read(serializationStream, value, sitem);
@@ -333,8 +331,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// <param name="graph">The graph.</param>
         public static void Serialize<T>(Stream serializationStream, T graph) where T:class
         {
-            var c=FixedSizeSerializationFactory.CreateSerializer(typeof(T));
-            c.Serialize(serializationStream, graph);
+            FixedSizeSerializationFactory.CreateSerializer(typeof(T)).Serialize(serializationStream, graph);
         }
     
         /// <summary>
@@ -345,8 +342,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         /// <returns></returns>
         public static T Deserialize<T>(Stream serializationStream) where T : class
         {
-            var c = FixedSizeSerializationFactory.CreateSerializer(typeof(T));
-            return c.Deserialize(serializationStream) as T;
+            return FixedSizeSerializationFactory.CreateSerializer(typeof(T)).Deserialize(serializationStream) as T;
         }
     }
 }

@@ -120,8 +120,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
                     serializer = new FixedSizeContractSerializer(info.PropertyType);
                     foreach (var si in serializer.schema)
                     {
-                        item = si;
-                        item.FixedSizeMemberAttribute.PaddingChar = attribute.PaddingChar;
+                        si.FixedSizeMemberAttribute.PaddingChar = attribute.PaddingChar;
                     }
                 }
                 else

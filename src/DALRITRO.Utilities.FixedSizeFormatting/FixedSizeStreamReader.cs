@@ -62,14 +62,12 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
             if (line == null)
                 return null;
             var buffer = CurrentEncoding.GetBytes(line);
-            var result = FixedSizeContractSerializer.Deserialize<T>(new MemoryStream(buffer));
-            return result;
+            return FixedSizeContractSerializer.Deserialize<T>(new MemoryStream(buffer));
         }
 
         protected String ReadLineAsString()
         {
-            string v = base.ReadLine();
-            return v;
+            return base.ReadLine();
         }
 
     }
@@ -132,8 +130,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
         {
             mHeader = mHeader ?? LoadHeader(true);
             var buffer = CurrentEncoding.GetBytes(mHeader);
-            var result = FixedSizeContractSerializer.Deserialize<H>(new MemoryStream(buffer));
-            return result;
+            return FixedSizeContractSerializer.Deserialize<H>(new MemoryStream(buffer));
         }
 
         #endregion

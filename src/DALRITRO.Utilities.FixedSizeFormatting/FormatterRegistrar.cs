@@ -78,14 +78,12 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
 
         internal static Func<object,FixedSizeMemberAttribute,string> CreateToStringConverter(Type type, string formaterName)
         {
-            var formatter = GetFormatter(type, formaterName); 
-            return formatter.Format;
+            return GetFormatter(type, formaterName).Format;
         }
 
         internal static Func<string,FixedSizeMemberAttribute,object> CreateFromStringConverter(Type type, string formaterName)
         {
-            var formatter = GetFormatter(type, formaterName);
-            return formatter.Parse;
+            return GetFormatter(type, formaterName).Parse;
         }
 
         #endregion

@@ -5,7 +5,7 @@ namespace DALRITRO.Utilities.FixedSizeFormatting
     internal class SerializationItemComparer : IComparer<SerializationItem>
     {
 
-        #region IComparer<ContractItem> Members
+        #region IComparer<SerializationItem> Members
 
         public int Compare(SerializationItem x, SerializationItem y)
         {
